@@ -906,6 +906,10 @@ namespace DalleLin
                {
                  darkwindow.Close();
                };
+
+               // The playing video, mirrored full screen
+               darkwindow.Content = new System.Windows.Shapes.Rectangle() { Fill = new VisualBrush(mediaPlayer) { Stretch = Stretch.Uniform } };
+               darkwindow.ShowDialog();
             }
             catch (Exception ex)
             {
