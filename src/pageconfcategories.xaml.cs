@@ -71,6 +71,7 @@ namespace DalleLin
                 bouttonAjouterFormulaire.ToolTip = Messages.AJOUTER_FORMULAIRE;
                 TextActiverMode.Text = Messages.ACTIVER_MODE;
                 LabelEnregistrer.Content = Messages.ENREGISTRER;
+                LabelFermer.Content = Messages.FERMER;
 
                 // Any language not listed falls back to the English template.
                 switch (Thread.CurrentThread.CurrentUICulture.TwoLetterISOLanguageName.ToLower().Substring(0, 2))
@@ -570,64 +571,17 @@ namespace DalleLin
                     }
                 }
 
-                // Rafraîchir les pages de l'interface frmVisiteur
-                MainWindow.pages.Clear();
-                IniFile iniFilePages = new IniFile(Path.Combine(DalleLin, _dossier + ".ini"));
-                ICollection clesPages = iniFilePages.GetSection("Menus");
-                // return a copy of the keys
-                string[] keysPages = new string[clesPages.Count];
-                clesPages.CopyTo(keysPages, 0);
+                // _dossier is the full path of "<categorie>_elements" ("" when there is none):
+                // dropping the nine characters of "_elements" gives the category name.
+                string categorie = _dossier == "" ? "" : Path.GetFileName(_dossier.Substring(0, _dossier.Length - 9));
 
-                // Trier les clés compte tenu qu'elles peuvent être de type alphanumérique
-                int[] tableauEntiersPages = Array.ConvertAll(keysPages, delegate (string z) { return int.Parse(z); });
-                Array.Sort(tableauEntiersPages);
-                string valeurPages;
-                foreach (int key in tableauEntiersPages)
-                {
-                    valeurPages = iniFilePages.GetValue("Menus", key.ToString());
-                    valeurPages = Path.Combine(DalleLin, valeurPages);
+                // Rafraîchir les pages et les pictos de l'interface frmVisiteur
+                MainWindow.ChargerCategorie(categorie);
 
-                    MainWindow.pages.Add(new BitmapImage(new Uri(valeurPages)));
-                }
-
-                // Rafraîchir les pictos de l'interface frmVisiteur
-                MainWindow.pictos.Clear();
-                IniFile iniFileElements = new IniFile(Path.Combine(DalleLin, _dossier + "_elements.ini"));
-
-                foreach (var elements1Trie in iniFileElements.GetSections().Keys.Cast<string>().OrderBy(x => x))
-                {
-                    int i;
-                    string strChiffre = "";
-
-                    string numeroPage = elements1Trie.Substring(elements1Trie.LastIndexOf(" "));
-                    for (int j = 0; j < numeroPage.Length; j++)
-                    {
-                        if (int.TryParse(numeroPage[j].ToString(), out i))
-                        {
-                            strChiffre += i.ToString();
-                        }
-                    }
-                    int.TryParse(strChiffre, out i);
-
-                    MainWindow.Picto picto = new MainWindow.Picto();
-                    // Every element of a page gets that page's number, taken from its section
-                    // name.
-                    picto.Numero = i;
-                    picto.Nom = iniFileElements.GetValue(elements1Trie, "Nom");
-                    string image = iniFileElements.GetValue(elements1Trie, "Image");
-                    image = Path.Combine(DalleLin, image);
-                    if (File.Exists(image))
-                    {
-                        picto.Image = new BitmapImage(new Uri(image, UriKind.Absolute));
-                    }
-                    else
-                    {
-                        picto.Image = new BitmapImage(new Uri(@"pack://application:,,,/Images/pixabay-pizza-2068272_640.jpg"));
-                    }
-                    picto.Titre = iniFileElements.GetValue(elements1Trie, "Titre");
-                    picto.Description = iniFileElements.GetValue(elements1Trie, "Description");
-                    MainWindow.pictos.Add(picto);
-                }
+                // The user agreed to lose the changes: the window's own prompt must not ask again
+                listePagesModifiee = false;
+                listeElementsModifiee = false;
+                _win.Close();
             }
             catch (Exception ex)
             {
@@ -1088,8 +1042,8 @@ namespace DalleLin
                         // Pages are renumbered 1..n in their current list order, whatever their
                         // Numero was. The image is stored relative to DalleLin, and the +1 skips
                         // the separator: "C:\DalleLin" and "C:\DalleLin\Pizzas\p1.jpg" give
-                        // "Pizzas\p1.jpg". Every image path must therefore start with DalleLin
-                        // followed by a separator; a shorter path throws.
+                        // "Pizzas\p1.jpg". Page images always start with DalleLin and a separator;
+                        // an element with no picture (Image DalleLin itself or "") is stored as "".
                         iniFilePages.SetValue("Menus", numPage.ToString(), indexPage.Image.Substring(DalleLin.Length + 1));
                         int numPicto = 0;
                         foreach (Element indexElement in indexPage.Elements as ObservableCollection<Element>)
@@ -1106,7 +1060,7 @@ namespace DalleLin
                             // to two digits, then the letter. Page 3 becomes "03", but page 100
                             // stays "100". The loaders sort sections by plain string order, so
                             // saved order matches numeric order only up to 99 pages.
-                            iniFileElements.SetValue(valeur1 + " " + numPage.ToString("D2") + lettre.ToString(), "Image", indexElement.Image.Substring(DalleLin.Length + 1));
+                            iniFileElements.SetValue(valeur1 + " " + numPage.ToString("D2") + lettre.ToString(), "Image", indexElement.Image.Length > DalleLin.Length ? indexElement.Image.Substring(DalleLin.Length + 1) : "");
                             iniFileElements.SetValue(valeur1 + " " + numPage.ToString("D2") + lettre.ToString(), "Nom", indexElement.Nom);
                             iniFileElements.SetValue(valeur1 + " " + numPage.ToString("D2") + lettre.ToString(), "Description", indexElement.Description);
                             iniFileElements.SetValue(valeur1 + " " + numPage.ToString("D2") + lettre.ToString(), "Titre", indexElement.Titre);
