@@ -50,7 +50,7 @@ namespace DalleLin
         {
             InitializeComponent();
 
-            date_demarrage = DateTime.Now;
+            date_demarrage = DateTime.Today;
 
             try
             {

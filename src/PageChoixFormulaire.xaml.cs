@@ -90,6 +90,8 @@ namespace DalleLin
                     element.Formulaire = formulaire;
                     // Réinitialiser la liste
                     _listbox.Items.Refresh();
+                    // Refresh keeps the selection and raises nothing, and the form picture is set on a change
+                    _listbox.RaiseEvent(new SelectionChangedEventArgs(ListBox.SelectionChangedEvent, new object[0], new object[] { element }));
 
                     // Section "<categorie> <page + 1 on two digits><letter>", Numero 1 giving 'a'
                     char lettreElement = (char)(element.Numero + 96);

@@ -41,7 +41,9 @@ namespace DalleLin
         {
             try
             {
-                // Closing the window that hosts the frame ends the caller's ShowDialog
+                // Hiding the frame is what closes the page, as in the other editor pages; closing
+                // the window that hosts it ends the caller's ShowDialog.
+                _frame.Visibility = Visibility.Hidden;
                 Window.GetWindow(_frame).Close();
             }
             catch (Exception ex)

@@ -625,9 +625,9 @@ namespace DalleLin
         {
             try
             {
-                // This is checked every time an element window renders. More than a day after the
-                // start it launches a new copy of the executable and ends this process with code
-                // 0.
+                // This is checked every time an element window renders. After the midnight that
+                // follows the start day it launches a new copy of the executable and ends this
+                // process with code 0.
                 if(DateTime.Now > MainWindow.date_demarrage.AddDays(1) && config.Configuration.RedemarrerMinuit)
                 {
                     System.Diagnostics.Process.Start(System.Reflection.Assembly.GetExecutingAssembly().Location);

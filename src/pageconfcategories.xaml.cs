@@ -169,7 +169,7 @@ namespace DalleLin
 
                                 // The Tag holds three values in a fixed order: the category name,
                                 // its title, and the full image path. Other handlers read them by
-                                // index, with 0 as the folder and 1 and 2 written back on save.
+                                // index, with 0 as the folder.
                                 listBoxPages.Tag = new Collection<string>
                                 {
                                     categorie,
@@ -1017,8 +1017,9 @@ namespace DalleLin
                     listeElementsModifiee = false;
                     Collection<string> valeurs2 = listBoxPages.Tag as Collection<string>;
                     string valeur1 = (valeurs2.ElementAt(0));
-                    string valeur2 = (valeurs2.ElementAt(1));
-                    string valeur3 = (valeurs2.ElementAt(2));
+                    IniFile iniFileInfos = new IniFile(Path.Combine(DalleLin, valeur1 + ".ini"));
+                    string valeur2 = iniFileInfos.GetValue("Infos categorie", "Titre");
+                    string valeur3 = iniFileInfos.GetValue("Infos categorie", "Image");
 
                     // Both settings files are deleted and rebuilt entirely from memory. Sections
                     // for pages or elements removed in this session therefore disappear instead of
@@ -1030,8 +1031,8 @@ namespace DalleLin
                     IniFile iniFileElements = new IniFile(Path.Combine(DalleLin, valeur1 + "_elements.ini"));
 
                     // The category title and image have to be written again, because the file
-                    // holding them was just deleted. They come from the Tag set when the category
-                    // was loaded.
+                    // holding them was just deleted. They were read from that file just before, so
+                    // a title or picture changed with "Modifier" since the category was loaded stays.
                     iniFilePages.SetValue("Infos categorie", "Image", valeur3);
                     iniFilePages.SetValue("Infos categorie", "Titre", valeur2);
 
