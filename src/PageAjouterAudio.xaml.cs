@@ -30,6 +30,8 @@ namespace DalleLin
         private bool _audioModifie = false;
         private bool _ecouter = false;
 
+        private DispatcherTimer _timer;  // Mise à jour du temps, une seule par page
+
         public PageAjouterAudio(Frame frame, string categorie, int numeroPage, ref ListBox listbox)
         {
             InitializeComponent();
@@ -100,16 +102,25 @@ namespace DalleLin
                 // Setting textboxNom.Text in the constructor raises TextChanged: only user changes count
                 _audioModifie = false;
 
-                // Gestion du timer
-                var timer = new DispatcherTimer();
-                timer.Interval = TimeSpan.FromSeconds(1);
-                timer.Tick += timer_Tick;
-                timer.Start();
+                // Gestion du timer: created once, started again when the page is loaded again,
+                // stopped when it is unloaded or closed
+                if (_timer == null)
+                {
+                    _timer = new DispatcherTimer();
+                    _timer.Interval = TimeSpan.FromSeconds(1);
+                    _timer.Tick += timer_Tick;
+                }
+                _timer.Start();
             }
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message, "PageAjouterAudio : 02", MessageBoxButton.OK, MessageBoxImage.Error);
             }
+        }
+
+        private void Page_Unloaded(object sender, RoutedEventArgs e)
+        {
+            _timer.Stop();
         }
 
         /// <summary>
@@ -127,8 +138,10 @@ namespace DalleLin
                     LabelChoisirAudio.Content = Messages.CHOISIR;
                     LabelEnregistrer.Content = Messages.ENREGISTRER;
 
-                    // Deleted on save, and only if no other element still uses it
+                    // Deleted on save, and only if no other element still uses it; a sound picked
+                    // but not yet saved is no longer copied
                     fichier_a_supprimer = Path.Combine(DalleLin, _categorie + "_elements", textboxNom.Text);
+                    fichier_a_copier = null;
 
                     textboxNom.Text = "";
 
@@ -243,16 +256,18 @@ namespace DalleLin
                     {
                         FichierDestination = Path.GetFileName(fichier_a_copier);
                         DossierDestination = Path.Combine(DalleLin, _categorie + "_elements", FichierDestination);
-                        // File.Copy cannot copy a file onto itself; a failed copy leaves the element
-                        // with no sound (File.Exists below)
+                        // File.Copy cannot copy a file onto itself; a failed copy is shown and
+                        // nothing is saved, the page stays open to try again
                         if (fichier_a_copier != DossierDestination)
                         {
                             try
                             {
                                 File.Copy(fichier_a_copier, DossierDestination, true);
                             }
-                            catch
+                            catch (Exception ex)
                             {
+                                MessageBox.Show(ex.Message, "PageAjouterAudio : 06", MessageBoxButton.OK, MessageBoxImage.Error);
+                                return;
                             }
                         }
                     }
@@ -273,6 +288,7 @@ namespace DalleLin
                     }
 
                     // Hiding the frame is what closes the page.
+                    _timer.Stop();
                     _frame.Visibility = Visibility.Hidden;
                 }
             }

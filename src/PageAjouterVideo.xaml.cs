@@ -36,6 +36,8 @@ namespace DalleLin
         private bool _videoModifiee = false;
         private bool _voir = false;
 
+        private DispatcherTimer _timer;  // Mise à jour du temps, une seule par page
+
         #endregion
 
         #region Constructeurs
@@ -148,17 +150,26 @@ namespace DalleLin
                 // reset here to reflect user changes only.
                 _videoModifiee = false;
 
-                // Gestion du timer
-                var timer = new DispatcherTimer();
-                timer.Interval = TimeSpan.FromSeconds(1);
-                timer.Tick += timer_Tick;
-                timer.Start();
+                // Gestion du timer: created once, started again when the page is loaded again,
+                // stopped when it is unloaded or closed
+                if (_timer == null)
+                {
+                    _timer = new DispatcherTimer();
+                    _timer.Interval = TimeSpan.FromSeconds(1);
+                    _timer.Tick += timer_Tick;
+                }
+                _timer.Start();
             }
             catch (Exception err)
             {
                 MessageBox.Show(err.Message, "PageAjouterVideo : 02", MessageBoxButton.OK, MessageBoxImage.Error);
                 return;
             }
+        }
+
+        private void Page_Unloaded(object sender, RoutedEventArgs e)
+        {
+            _timer.Stop();
         }
 
         /// <summary>
@@ -181,8 +192,9 @@ namespace DalleLin
                     LabelEnregistrer.Content = Messages.ENREGISTRER;
 
                     // The file is only recorded here; it is deleted on save, and only if no other
-                    // element still uses it.
+                    // element still uses it. A video picked but not yet saved is no longer copied.
                     fichier_a_supprimer = Path.Combine(DalleLin, _categorie + "_elements", textboxNom.Text);
+                    fichier_a_copier = null;
 
                     textboxNom.Text = "";
 
@@ -331,17 +343,18 @@ namespace DalleLin
                             FichierDestination = System.IO.Path.GetFileName(fichier_a_copier);
                             DossierDestination = Path.Combine(DalleLin, _categorie + "_elements", FichierDestination);
                             // Skipped when the chosen file is already the destination, since
-                            // File.Copy cannot copy a file onto itself. A failed copy is
-                            // swallowed; the File.Exists check below then decides whether the
-                            // element keeps a path.
+                            // File.Copy cannot copy a file onto itself. A failed copy is shown and
+                            // nothing is saved: the page stays open, so saving can be tried again.
                             if (fichier_a_copier != DossierDestination)
                             {
                                 try
                                 {
                                     File.Copy(fichier_a_copier, DossierDestination, true);
                                 }
-                                catch
+                                catch (Exception err)
                                 {
+                                    MessageBox.Show(err.Message, "PageAjouterVideo : 06", MessageBoxButton.OK, MessageBoxImage.Error);
+                                    return;
                                 }
                             }
 
@@ -394,6 +407,7 @@ namespace DalleLin
                     }
 
                     // Hiding the frame is what closes the page.
+                    _timer.Stop();
                     _frame.Visibility = Visibility.Hidden;
 
                 }
