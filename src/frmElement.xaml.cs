@@ -634,7 +634,8 @@ namespace DalleLin
                     Environment.Exit(0);
                 }
 
-                // Slideshow display time is 3 s, or 9 s when the item has audio or video.
+                // Slideshow display time is 3 s, or 9 s when the item has audio or video. As in
+                // the constructor, video wins when both paths are set.
                 int tempsAttente = 3000;
                 if (config.Configuration.Lecteur == Lecteur.Jouer || config.Configuration.Lecteur == Lecteur.Afficher)
                 {
@@ -644,8 +645,7 @@ namespace DalleLin
 
                         tempsAttente = 9000;
                     }
-
-                    if (cheminFichierAudio != string.Empty)
+                    else if (cheminFichierAudio != string.Empty)
                     {
                         showAudioPlayer();
 
@@ -1064,9 +1064,10 @@ namespace DalleLin
         {
             try
             {
-                // A Hidden level bar opens the audio player, closing the video player first; any
-                // other state closes the audio player.
-                if (progressAudioBarre.Visibility == Visibility.Hidden)
+                // The audio player is open while the player buttons show without the video's
+                // progression: a click then closes it. Any other state opens it, closing the video
+                // player first.
+                if (mediaPlayerBoutons.Visibility != Visibility.Visible || progression.Visibility == Visibility.Visible)
                 {
                     hideVideoPlayer();
                     showAudioPlayer();
