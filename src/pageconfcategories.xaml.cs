@@ -100,7 +100,7 @@ namespace DalleLin
                     foreach (string d in Directory.GetDirectories(DalleLin, "*_elements"))
                     {
                         // After the loop this holds the full path of the last category folder
-                        // found.
+                        // found; loading a category sets it to that category's folder.
                         _dossier = d;
                         string categorie = new DirectoryInfo(d).Name;
                         // Folders matched by "*_elements" end with that nine-character suffix.
@@ -160,6 +160,10 @@ namespace DalleLin
                                     }
                                 }
 
+                                // The loaded category is the one Fermer shows to the visitor. Files
+                                // queued for deletion belong to the changes just given up.
+                                _dossier = d;
+                                fichiersASupprimer.Clear();
                                 collectionPages.Clear();
                                 collectionElements.Clear();
                                 listePagesModifiee = false;
@@ -571,8 +575,8 @@ namespace DalleLin
                     }
                 }
 
-                // _dossier is the full path of "<categorie>_elements" ("" when there is none):
-                // dropping the nine characters of "_elements" gives the category name.
+                // _dossier is the full path of the loaded category's "<categorie>_elements" (""
+                // when there is none): dropping the nine characters of "_elements" gives its name.
                 string categorie = _dossier == "" ? "" : Path.GetFileName(_dossier.Substring(0, _dossier.Length - 9));
 
                 // Rafraîchir les pages et les pictos de l'interface frmVisiteur
@@ -751,12 +755,12 @@ namespace DalleLin
                             // Ne pas supprimer l'image quand le chemin est identique
                             try
                             {
-                                // Unlike removals, the replaced image is deleted right away unless
-                                // it has the same path as the new one. Any failure is ignored so
-                                // the new path is still recorded.
+                                // Like removals, the replaced image is only queued, and deleted
+                                // after a successful save, unless it has the same path as the new
+                                // one. Any failure is ignored so the new path is still recorded.
                                 if (t.Image != chemin && File.Exists(t.Image))
                                 {
-                                    File.Delete(t.Image);
+                                    fichiersASupprimer.Add(t.Image);
                                 }
                             }
                             catch
@@ -905,7 +909,11 @@ namespace DalleLin
 
                     Element t = listBoxElements.SelectedItem as Element;
 
-                    fichiersASupprimer.Add(t.Image);
+                    // The picture stays while another element of the category still uses it.
+                    if (!collectionPages.Any(p => p.Elements.Any(x => x != t && x.Image == t.Image)))
+                    {
+                        fichiersASupprimer.Add(t.Image);
+                    }
 
                     collectionElements.Remove(t);
                     listBoxElements.SelectedIndex = 0;
@@ -1043,9 +1051,10 @@ namespace DalleLin
                         // Pages are renumbered 1..n in their current list order, whatever their
                         // Numero was. The image is stored relative to DalleLin, and the +1 skips
                         // the separator: "C:\DalleLin" and "C:\DalleLin\Pizzas\p1.jpg" give
-                        // "Pizzas\p1.jpg". Page images always start with DalleLin and a separator;
-                        // an element with no picture (Image DalleLin itself or "") is stored as "".
-                        iniFilePages.SetValue("Menus", numPage.ToString(), indexPage.Image.Substring(DalleLin.Length + 1));
+                        // "Pizzas\p1.jpg". An image outside DalleLin keeps its full path, which the
+                        // loaders' Path.Combine returns unchanged; DalleLin itself (a page or an
+                        // element with no picture) and "" are stored as "".
+                        iniFilePages.SetValue("Menus", numPage.ToString(), indexPage.Image.StartsWith(DalleLin + "\\") ? indexPage.Image.Substring(DalleLin.Length + 1) : indexPage.Image == DalleLin ? "" : indexPage.Image);
                         int numPicto = 0;
                         foreach (Element indexElement in indexPage.Elements as ObservableCollection<Element>)
                         {
@@ -1061,7 +1070,7 @@ namespace DalleLin
                             // to two digits, then the letter. Page 3 becomes "03", but page 100
                             // stays "100". The loaders sort sections by plain string order, so
                             // saved order matches numeric order only up to 99 pages.
-                            iniFileElements.SetValue(valeur1 + " " + numPage.ToString("D2") + lettre.ToString(), "Image", indexElement.Image.Length > DalleLin.Length ? indexElement.Image.Substring(DalleLin.Length + 1) : "");
+                            iniFileElements.SetValue(valeur1 + " " + numPage.ToString("D2") + lettre.ToString(), "Image", indexElement.Image.StartsWith(DalleLin + "\\") ? indexElement.Image.Substring(DalleLin.Length + 1) : indexElement.Image == DalleLin ? "" : indexElement.Image);
                             iniFileElements.SetValue(valeur1 + " " + numPage.ToString("D2") + lettre.ToString(), "Nom", indexElement.Nom);
                             iniFileElements.SetValue(valeur1 + " " + numPage.ToString("D2") + lettre.ToString(), "Description", indexElement.Description);
                             iniFileElements.SetValue(valeur1 + " " + numPage.ToString("D2") + lettre.ToString(), "Titre", indexElement.Titre);
