@@ -46,6 +46,10 @@ namespace DalleLin
         /// </summary>
         private bool configurationModifiee = false;
         /// <summary>
+        /// Set once actualiserLesControles has subscribed the closing prompt to _win.Closing.
+        /// </summary>
+        private bool fermetureAbonnee = false;
+        /// <summary>
         /// These are paths of sounds picked but not yet saved. They are empty until a .wav is
         /// chosen.
         /// </summary>
@@ -383,6 +387,7 @@ namespace DalleLin
                     key2 = key.CreateSubKey(@"Software\DalleLin");
                 }
                 key2.SetValue("Langue", langue);
+                key2.Close();
                 key.Close();
                 if (this.CheckBoxJouerUnSon.IsChecked == true)
                 {
@@ -513,6 +518,7 @@ namespace DalleLin
                     key2 = key.CreateSubKey(@"Software\DalleLin");
                 }
                 key2.SetValue("Theme", this.listeThemes.SelectedValue.ToString());
+                key2.Close();
                 key.Close();
                 verifierLesFontes();
                 // Open windows reload so the new theme shows without a restart.
@@ -562,11 +568,14 @@ namespace DalleLin
                     // The file is copied twice. DalleLin.xml becomes the active theme, and the
                     // ThemeNN copy keeps it selectable in the list later.
                     File.Copy(open_f_dlg.FileName, Path.Combine(mes_documents, "DalleLin", "DalleLin.xml"), true);
-                    // The number comes from the count of existing Theme*.xml files taken before
-                    // this import. With Theme01 and Theme02 present, the new name is Theme03; with
-                    // Theme01 and Theme03 present, it is also Theme03, and that file is
-                    // overwritten. D2 pads to two digits, and from 100 on the name has three.
-                    string nom_theme = "Theme" + (list_xml.Count + 1).ToString("D2");
+                    // The number starts from the count of existing Theme*.xml files taken before
+                    // this import, and goes up to the first free name. With Theme01 and Theme02
+                    // present, the new name is Theme03; with Theme01 and Theme03 present, it is
+                    // Theme04. D2 pads to two digits, and from 100 on the name has three.
+                    int numero_theme = list_xml.Count + 1;
+                    while (File.Exists(Path.Combine(mes_documents, "DalleLin", "Theme" + numero_theme.ToString("D2") + ".xml")))
+                        numero_theme++;
+                    string nom_theme = "Theme" + numero_theme.ToString("D2");
                     File.Copy(open_f_dlg.FileName, Path.Combine(mes_documents, "DalleLin", nom_theme + ".xml"), true);
                     this.config = new Config(Path.Combine(mes_documents, "DalleLin", "DalleLin.xml"));
                     this.config.Configuration.Formulaires = formulaires;
@@ -581,6 +590,7 @@ namespace DalleLin
                         key2 = key.CreateSubKey(@"Software\DalleLin");
                     }
                     key2.SetValue("Theme", "Theme");
+                    key2.Close();
                     key.Close();
                     MainWindow mv = Application.Current.Windows.OfType<MainWindow>().FirstOrDefault();
                     frmAccueil fa = Application.Current.Windows.OfType<frmAccueil>().FirstOrDefault();
@@ -674,6 +684,10 @@ namespace DalleLin
                 RadioLecteurAfficher.Content = Messages.FONCTIONNEMENT_AFFICHER;
                 RadioLecteurCacher.Content = Messages.FONCTIONNEMENT_CACHER;
                 RadioLecteurJouer.Content = Messages.FONCTIONNEMENT_JOUER;
+                // The closing prompt is subscribed once; a language change calls this again.
+                if (fermetureAbonnee)
+                    return;
+                fermetureAbonnee = true;
                 _win.Closing += (ss, ee) =>
                 {
                     try
