@@ -1044,17 +1044,20 @@ namespace DalleLin
                     iniFilePages.SetValue("Infos categorie", "Image", valeur3);
                     iniFilePages.SetValue("Infos categorie", "Titre", valeur2);
 
+                    // Page and element images are stored relative to DalleLin, and the +1 skips
+                    // the separator: "C:\DalleLin" and "C:\DalleLin\Pizzas\p1.jpg" give
+                    // "Pizzas\p1.jpg". An image outside DalleLin keeps its full path, which the
+                    // loaders' Path.Combine returns unchanged; DalleLin itself (a page or an
+                    // element with no picture) and "" are stored as "".
+                    string cheminRelatif(string image) => image.StartsWith(DalleLin + "\\") ? image.Substring(DalleLin.Length + 1) : image == DalleLin ? "" : image;
+
                     int numPage = 0;
                     foreach (oPage indexPage in collectionPages as ObservableCollection<oPage>)
                     {
                         numPage++;
                         // Pages are renumbered 1..n in their current list order, whatever their
-                        // Numero was. The image is stored relative to DalleLin, and the +1 skips
-                        // the separator: "C:\DalleLin" and "C:\DalleLin\Pizzas\p1.jpg" give
-                        // "Pizzas\p1.jpg". An image outside DalleLin keeps its full path, which the
-                        // loaders' Path.Combine returns unchanged; DalleLin itself (a page or an
-                        // element with no picture) and "" are stored as "".
-                        iniFilePages.SetValue("Menus", numPage.ToString(), indexPage.Image.StartsWith(DalleLin + "\\") ? indexPage.Image.Substring(DalleLin.Length + 1) : indexPage.Image == DalleLin ? "" : indexPage.Image);
+                        // Numero was.
+                        iniFilePages.SetValue("Menus", numPage.ToString(), cheminRelatif(indexPage.Image));
                         int numPicto = 0;
                         foreach (Element indexElement in indexPage.Elements as ObservableCollection<Element>)
                         {
@@ -1070,7 +1073,7 @@ namespace DalleLin
                             // to two digits, then the letter. Page 3 becomes "03", but page 100
                             // stays "100". The loaders sort sections by plain string order, so
                             // saved order matches numeric order only up to 99 pages.
-                            iniFileElements.SetValue(valeur1 + " " + numPage.ToString("D2") + lettre.ToString(), "Image", indexElement.Image.StartsWith(DalleLin + "\\") ? indexElement.Image.Substring(DalleLin.Length + 1) : indexElement.Image == DalleLin ? "" : indexElement.Image);
+                            iniFileElements.SetValue(valeur1 + " " + numPage.ToString("D2") + lettre.ToString(), "Image", cheminRelatif(indexElement.Image));
                             iniFileElements.SetValue(valeur1 + " " + numPage.ToString("D2") + lettre.ToString(), "Nom", indexElement.Nom);
                             iniFileElements.SetValue(valeur1 + " " + numPage.ToString("D2") + lettre.ToString(), "Description", indexElement.Description);
                             iniFileElements.SetValue(valeur1 + " " + numPage.ToString("D2") + lettre.ToString(), "Titre", indexElement.Titre);
