@@ -73,14 +73,14 @@ namespace DalleLin
             {
                 // App.Properties must already hold "Langue". If it is missing, ToString throws and
                 // the page shows error 01 with its controls unfilled.
-                string langue = ((App)Application.Current).Properties["Langue"].ToString();
+                string langue = Application.Current.Properties["Langue"].ToString();
                 ArabicCheckBox.IsChecked = langue == "ar";
                 _win = win;
                 _tab = tab;
                 // This must follow the _win assignment, because the method subscribes to
                 // _win.Closing.
                 actualiserLesControles();
-                config = (Config)((App)Application.Current).Properties["config"];
+                config = (Config)Application.Current.Properties["config"];
                 // The static default is replaced here by the configured categories folder. The
                 // category scan on save reads this field, not the text box, so a folder typed into
                 // the box is saved to the config but is not scanned until the page is built again.
@@ -195,7 +195,7 @@ namespace DalleLin
                 {
                     try
                     {
-                        ((App)Application.Current).Properties["Langue"] = listeLangues.SelectedValue.ToString();
+                        Application.Current.Properties["Langue"] = listeLangues.SelectedValue.ToString();
                         Thread.CurrentThread.CurrentUICulture = CultureInfo.GetCultureInfo(listeLangues.SelectedValue.ToString());
 
                         frmAccueil frmAccueil = Application.Current.Windows.OfType<frmAccueil>().FirstOrDefault();
@@ -261,7 +261,7 @@ namespace DalleLin
                             // Achat. A type missing from the file for this language leaves its
                             // slot null. If the sample file is absent, the forms stay unchanged.
                             this.config.Configuration.Formulaires = new Config.Formulaire[] { formulaire_reservation, formulaire_contact, formulaire_sondage, formulaire_achat };
-                            ((App)Application.Current).Properties["config"] = this.config;
+                            Application.Current.Properties["config"] = this.config;
                         }
 
 
@@ -510,7 +510,7 @@ namespace DalleLin
                 this.config.Configuration.Formulaires = formulaires;
                 this.config.Configuration.Icones = icones;
                 this.config.Save();
-                ((App)Application.Current).Properties["config"] = this.config;
+                Application.Current.Properties["config"] = this.config;
                 RegistryKey key = Registry.CurrentUser;
                 RegistryKey key2 = key.OpenSubKey(@"Software\DalleLin", true);
                 if (key2 == null)
@@ -544,13 +544,13 @@ namespace DalleLin
                 open_f_dlg.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
                 // The remembered folder is shared through App.Properties with the sound pickers,
                 // so each dialog opens where the last one left off.
-                if (((App)Application.Current).Properties["dossier_en_cours"] != null && ((App)Application.Current).Properties["dossier_en_cours"].ToString() != string.Empty)
+                if (Application.Current.Properties["dossier_en_cours"] != null && Application.Current.Properties["dossier_en_cours"].ToString() != string.Empty)
                 {
-                    open_f_dlg.InitialDirectory = ((App)Application.Current).Properties["dossier_en_cours"].ToString();
+                    open_f_dlg.InitialDirectory = Application.Current.Properties["dossier_en_cours"].ToString();
                 }
                 if (open_f_dlg.ShowDialog() == true && File.Exists(open_f_dlg.FileName))
                 {
-                    ((App)Application.Current).Properties["dossier_en_cours"] = Path.GetDirectoryName(open_f_dlg.FileName);
+                    Application.Current.Properties["dossier_en_cours"] = Path.GetDirectoryName(open_f_dlg.FileName);
                     SystemSounds.Question.Play();
                     msgBox = new MsgBox();
                     msgBox.OK_ANNULER = true;
@@ -582,7 +582,7 @@ namespace DalleLin
                     this.config.Configuration.Icones = icones;
                     this.config.Configuration.Nom = nom_theme;
                     this.config.Save();
-                    ((App)Application.Current).Properties["config"] = this.config;
+                    Application.Current.Properties["config"] = this.config;
                     RegistryKey key = Registry.CurrentUser;
                     RegistryKey key2 = key.OpenSubKey(@"Software\DalleLin", true);
                     if (key2 == null)
@@ -921,9 +921,9 @@ namespace DalleLin
                 saveFileDialog.Filter = "WAV files (*.wav)|*.wav";
                 saveFileDialog.DefaultExt = ".wav";
                 saveFileDialog.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
-                if (((App)Application.Current).Properties["dossier_en_cours"] != null && ((App)Application.Current).Properties["dossier_en_cours"].ToString() != string.Empty)
+                if (Application.Current.Properties["dossier_en_cours"] != null && Application.Current.Properties["dossier_en_cours"].ToString() != string.Empty)
                 {
-                    saveFileDialog.InitialDirectory = ((App)Application.Current).Properties["dossier_en_cours"].ToString();
+                    saveFileDialog.InitialDirectory = Application.Current.Properties["dossier_en_cours"].ToString();
                 }
                 if (saveFileDialog.ShowDialog() == true)
                 {
@@ -937,7 +937,7 @@ namespace DalleLin
                             this._nouveauSon1 = saveFileDialog.FileName;
                         }
                     }
-                    ((App)Application.Current).Properties["dossier_en_cours"] = Path.GetDirectoryName(saveFileDialog.FileName);
+                    Application.Current.Properties["dossier_en_cours"] = Path.GetDirectoryName(saveFileDialog.FileName);
                 }
             }
             catch (Exception ex)
@@ -957,9 +957,9 @@ namespace DalleLin
                 saveFileDialog.Filter = "WAV files (*.wav)|*.wav";
                 saveFileDialog.DefaultExt = ".wav";
                 saveFileDialog.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
-                if (((App)Application.Current).Properties["dossier_en_cours"] != null && ((App)Application.Current).Properties["dossier_en_cours"].ToString() != string.Empty)
+                if (Application.Current.Properties["dossier_en_cours"] != null && Application.Current.Properties["dossier_en_cours"].ToString() != string.Empty)
                 {
-                    saveFileDialog.InitialDirectory = ((App)Application.Current).Properties["dossier_en_cours"].ToString();
+                    saveFileDialog.InitialDirectory = Application.Current.Properties["dossier_en_cours"].ToString();
                 }
                 if (saveFileDialog.ShowDialog() == true)
                 {
@@ -973,7 +973,7 @@ namespace DalleLin
                             this._nouveauSon2 = saveFileDialog.FileName;
                         }
                     }
-                    ((App)Application.Current).Properties["dossier_en_cours"] = Path.GetDirectoryName(saveFileDialog.FileName);
+                    Application.Current.Properties["dossier_en_cours"] = Path.GetDirectoryName(saveFileDialog.FileName);
                 }
             }
             catch (Exception ex)

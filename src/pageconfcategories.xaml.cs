@@ -379,7 +379,7 @@ namespace DalleLin
             {
                 // This needs an open frmConfiguration window. If there is none, FirstOrDefault
                 // yields null and the next line throws, which is caught as "05".
-                frmConfiguration frmConfiguration = (frmConfiguration)Application.Current.Windows.OfType<frmConfiguration>().FirstOrDefault();
+                frmConfiguration frmConfiguration = Application.Current.Windows.OfType<frmConfiguration>().FirstOrDefault();
                 frmConfiguration.Opacity = 0.3;
                 frmConfiguration.Effect = new BlurEffect();
 
@@ -1052,14 +1052,14 @@ namespace DalleLin
                     string cheminRelatif(string image) => image.StartsWith(DalleLin + "\\") ? image.Substring(DalleLin.Length + 1) : image == DalleLin ? "" : image;
 
                     int numPage = 0;
-                    foreach (oPage indexPage in collectionPages as ObservableCollection<oPage>)
+                    foreach (oPage indexPage in collectionPages)
                     {
                         numPage++;
                         // Pages are renumbered 1..n in their current list order, whatever their
                         // Numero was.
                         iniFilePages.SetValue("Menus", numPage.ToString(), cheminRelatif(indexPage.Image));
                         int numPicto = 0;
-                        foreach (Element indexElement in indexPage.Elements as ObservableCollection<Element>)
+                        foreach (Element indexElement in indexPage.Elements)
                         {
                             // The letter is the element's position on its page, from 1 upward: 96
                             // + 0 + 1 = 97 gives 'a' and the second element gives 'b'. Section
