@@ -32,13 +32,12 @@ namespace DalleLin
         /// </summary>
         public PageAjouterElement(bool ajouter, Frame frame, string categorie, int numeroPage, ref ListBox listbox, ref Image imagee)
         {
-            this.DalleLin = Path.Combine("C:\\", "DalleLin");
             InitializeComponent();
             try
             {
                 //set language
                 string Langue = Application.Current.Properties["Langue"].ToString();
-                ArabicCheckBox.IsChecked = Langue == "ar" ? true : false;
+                ArabicCheckBox.IsChecked = Langue == "ar";
                 if (Thread.CurrentThread.CurrentUICulture.TwoLetterISOLanguageName.ToLower() == "ar")
                     this.FlowDirection = FlowDirection.RightToLeft;
                 config = (Config)Application.Current.Properties["config"];
@@ -241,7 +240,7 @@ namespace DalleLin
                     element.Description = textboxDescription.Text.Replace("\r", " ").Replace("\n", "");
                     _listbox.Items.Refresh();
                     //fichier ini
-                    char lettre = (char)(element.Numero - 1 + 97); ;
+                    char lettre = (char)(element.Numero - 1 + 97);
                     IniFile Ini = new IniFile(Path.Combine(DalleLin, _categorie + "_elements.ini"));
                     Ini.SetValue(_categorie + " " + (_numeroPage + 1).ToString("D2") + lettre, "Nom", textboxNom.Text);
                     Ini.SetValue(_categorie + " " + (_numeroPage + 1).ToString("D2") + lettre, "Titre", textboxTitre.Text.Replace("\r", " ").Replace("\n", ""));

@@ -134,7 +134,7 @@ namespace DalleLin
         #endregion
         private void TextboxNom_TextChanged(object sender, TextChangedEventArgs e)
         {
-            _videoModifiee = true;;
+            _videoModifiee = true;
         }
 
         /// <summary>
@@ -216,8 +216,7 @@ namespace DalleLin
                         dlg.InitialDirectory = Application.Current.Properties["dossier_en_cours"].ToString();
                     }
 
-                    bool? result = dlg.ShowDialog();
-                    if (result == true)
+                    if (dlg.ShowDialog() == true)
                     {
                         if (File.Exists(dlg.FileName))
                         {

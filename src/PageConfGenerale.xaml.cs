@@ -882,7 +882,7 @@ namespace DalleLin
                     msgBox.MESSAGE = string.Format(Messages.FONTE_INTROUVABLE,f,"Arial");
                     if (msgBox.ShowDialog() == true)
                     {
-                        f = ArabicCheckBox.IsChecked == true ? "Arial" : "Arial";
+                        f = "Arial";
                     }
                     msgBox.Close();
                 }

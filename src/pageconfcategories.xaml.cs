@@ -41,7 +41,7 @@ namespace DalleLin
             {
                 // A missing "Langue" property throws here, which is caught as "01".
                 string langue = Application.Current.Properties["Langue"].ToString();
-                ArabicCheckBox.IsChecked = (langue == "ar") ? true : false;
+                ArabicCheckBox.IsChecked = langue == "ar";
                 if (Thread.CurrentThread.CurrentUICulture.TwoLetterISOLanguageName.ToLower() == "ar")
                 {
                     FlowDirection = FlowDirection.RightToLeft;
@@ -457,7 +457,7 @@ namespace DalleLin
                         string destination = Path.Combine(DalleLin, valeur1, Path.GetFileName(open.FileName));
 
                         // Vérifier que l'image n'existe pas
-                        List<oPage> pagesTrouvees = collectionPages.Where(file => file.Image.Equals(destination) == true).ToList();
+                        List<oPage> pagesTrouvees = collectionPages.Where(file => file.Image.Equals(destination)).ToList();
                         if (pagesTrouvees.Count == 0)
                         {
                             listePagesModifiee = true;
@@ -694,11 +694,10 @@ namespace DalleLin
                     bouttonEnregistrer.Visibility = Visibility.Visible;
                     labelCopyRight.Visibility = Visibility.Hidden;
 
-                    oPage t = listBoxPages.SelectedItem as oPage;
                     // Only the page image is queued, and it is deleted only after a successful
                     // save. Abandoning the changes leaves the file in place.
-                    fichiersASupprimer.Add(t.Image);
-                    collectionPages.Remove(t);
+                    fichiersASupprimer.Add(SelectedItem.Image);
+                    collectionPages.Remove(SelectedItem);
                     listBoxPages.SelectedIndex = 0;
                 }
             }
@@ -751,16 +750,15 @@ namespace DalleLin
                             imagePage.Source = bi3;
 
                             // Supprimer l'ancienne image
-                            oPage t = listBoxPages.SelectedItem as oPage;
                             // Ne pas supprimer l'image quand le chemin est identique
                             try
                             {
                                 // Like removals, the replaced image is only queued, and deleted
                                 // after a successful save, unless it has the same path as the new
                                 // one. Any failure is ignored so the new path is still recorded.
-                                if (t.Image != chemin && File.Exists(t.Image))
+                                if (SelectedItem.Image != chemin && File.Exists(SelectedItem.Image))
                                 {
-                                    fichiersASupprimer.Add(t.Image);
+                                    fichiersASupprimer.Add(SelectedItem.Image);
                                 }
                             }
                             catch
@@ -768,7 +766,7 @@ namespace DalleLin
                                 // Ignorer l'erreur
                             }
 
-                            t.Image = chemin;
+                            SelectedItem.Image = chemin;
                             listBoxPages.Items.Refresh();
                         }
                         Application.Current.Properties["dossier_en_cours"] = Path.GetDirectoryName(open.FileName);
@@ -907,15 +905,13 @@ namespace DalleLin
                     bouttonEnregistrer.Visibility = Visibility.Visible;
                     labelCopyRight.Visibility = Visibility.Hidden;
 
-                    Element t = listBoxElements.SelectedItem as Element;
-
                     // The picture stays while another element of the category still uses it.
-                    if (!collectionPages.Any(p => p.Elements.Any(x => x != t && x.Image == t.Image)))
+                    if (!collectionPages.Any(p => p.Elements.Any(x => x != element && x.Image == element.Image)))
                     {
-                        fichiersASupprimer.Add(t.Image);
+                        fichiersASupprimer.Add(element.Image);
                     }
 
-                    collectionElements.Remove(t);
+                    collectionElements.Remove(element);
                     listBoxElements.SelectedIndex = 0;
 
                     // After a deletion the remaining elements are renumbered 1..n by position.
