@@ -116,16 +116,16 @@ namespace DalleLin
                         Image image = new Image();
                         if (File.Exists(sImage))
                         {
-                            BitmapImage bi3 = new BitmapImage();
-                            bi3.BeginInit();
+                            BitmapImage bitmapImage = new BitmapImage();
+                            bitmapImage.BeginInit();
                             // OnLoad decodes the whole file during EndInit and releases it.
                             // Without this the file would stay open, and the later File.Copy
                             // overwrite or File.Delete of the same image would fail.
-                            bi3.CacheOption = BitmapCacheOption.OnLoad;
-                            bi3.UriSource = new Uri(sImage);
-                            bi3.EndInit();
+                            bitmapImage.CacheOption = BitmapCacheOption.OnLoad;
+                            bitmapImage.UriSource = new Uri(sImage);
+                            bitmapImage.EndInit();
 
-                            image.Source = bi3;
+                            image.Source = bitmapImage;
                         }
                         else
                         {
@@ -204,7 +204,7 @@ namespace DalleLin
                                     // page. Each section is matched to a page by the number in its
                                     // name, and the sorted order numbers the elements 1, 2, 3
                                     // within a page.
-                                    foreach (var elements1Trie in iniFileElement.GetSections().Keys.Cast<string>().OrderBy(x => x))
+                                    foreach (var section in iniFileElement.GetSections().Keys.Cast<string>().OrderBy(x => x))
                                     {
                                         int i;
                                         string strChiffre = "";
@@ -213,7 +213,7 @@ namespace DalleLin
                                         // LastIndexOf returns -1, Substring throws, and the whole
                                         // category load stops in the "02" handler. The result
                                         // keeps the leading space.
-                                        string numeroPage = elements1Trie.Substring(elements1Trie.LastIndexOf(" "));
+                                        string numeroPage = section.Substring(section.LastIndexOf(" "));
                                         // Only the digits of the last word are kept, so the
                                         // element letter is dropped. "Pizzas 03b" gives " 03b",
                                         // then "03", then page 3. A last word with no digits
@@ -230,20 +230,20 @@ namespace DalleLin
                                         if (key == i)
                                         {
                                             numeroElement++;
-                                            string nomDESection = iniFileElement.GetValue(elements1Trie, "Nom");
-                                            string titre = iniFileElement.GetValue(elements1Trie, "Titre");
-                                            string description = iniFileElement.GetValue(elements1Trie, "Description");
-                                            string cheminImage = iniFileElement.GetValue(elements1Trie, "Image");
-                                            string audio = iniFileElement.GetValue(elements1Trie, "Audio");
-                                            string video = iniFileElement.GetValue(elements1Trie, "Video");
+                                            string nom = iniFileElement.GetValue(section, "Nom");
+                                            string titre = iniFileElement.GetValue(section, "Titre");
+                                            string description = iniFileElement.GetValue(section, "Description");
+                                            string cheminImage = iniFileElement.GetValue(section, "Image");
+                                            string audio = iniFileElement.GetValue(section, "Audio");
+                                            string video = iniFileElement.GetValue(section, "Video");
                                             // A missing or non-numeric value leaves 0, which shows
                                             // no form picto.
-                                            int.TryParse(iniFileElement.GetValue(elements1Trie, "Formulaire"), out int formulaire);
+                                            int.TryParse(iniFileElement.GetValue(section, "Formulaire"), out int formulaire);
 
                                             // Path.Combine returns a rooted stored path unchanged,
                                             // and prefixes a relative one with DalleLin.
                                             cheminImage = Path.Combine(DalleLin, cheminImage);
-                                            collectionElementsDeLaPage.Add(new Element() { Numero = numeroElement, Nom = nomDESection, Titre = titre, Description = description, Image = cheminImage, Audio = audio, Video = video, Formulaire = formulaire });
+                                            collectionElementsDeLaPage.Add(new Element() { Numero = numeroElement, Nom = nom, Titre = titre, Description = description, Image = cheminImage, Audio = audio, Video = video, Formulaire = formulaire });
                                         }
                                     }
 
@@ -268,14 +268,14 @@ namespace DalleLin
                             }
                         };
 
-                        TextBlock sp2 = new TextBlock();
-                        sp2.TextWrapping = TextWrapping.NoWrap;
-                        sp2.Text = categorie;
-                        sp2.FontWeight = FontWeights.Bold;
-                        sp2.HorizontalAlignment = HorizontalAlignment.Center;
-                        sp2.FontSize = 14;
+                        TextBlock txtNom = new TextBlock();
+                        txtNom.TextWrapping = TextWrapping.NoWrap;
+                        txtNom.Text = categorie;
+                        txtNom.FontWeight = FontWeights.Bold;
+                        txtNom.HorizontalAlignment = HorizontalAlignment.Center;
+                        txtNom.FontSize = 14;
 
-                        spCategories.Children.Add(sp2);
+                        spCategories.Children.Add(txtNom);
                         spCategories.Children.Add(bt);
 
                         TextBlock txtTitre = new TextBlock();
@@ -288,23 +288,23 @@ namespace DalleLin
 
                         spCategories.Children.Add(txtTitre);
 
-                        WrapPanel wp2 = new WrapPanel();
-                        wp2.HorizontalAlignment = HorizontalAlignment.Center;
-                        wp2.Orientation = System.Windows.Controls.Orientation.Vertical;
+                        WrapPanel wpModifier = new WrapPanel();
+                        wpModifier.HorizontalAlignment = HorizontalAlignment.Center;
+                        wpModifier.Orientation = System.Windows.Controls.Orientation.Vertical;
 
-                        Label lb2 = new Label();
-                        lb2.Content = Messages.MODIFIER;
-                        lb2.HorizontalAlignment = HorizontalAlignment.Center;
-                        lb2.Foreground = Brushes.DarkTurquoise;
-                        lb2.Style = Resources["Style2"] as Style;
-                        wp2.Children.Add(lb2);
+                        Label lbModifier = new Label();
+                        lbModifier.Content = Messages.MODIFIER;
+                        lbModifier.HorizontalAlignment = HorizontalAlignment.Center;
+                        lbModifier.Foreground = Brushes.DarkTurquoise;
+                        lbModifier.Style = Resources["BoldLabelStyle"] as Style;
+                        wpModifier.Children.Add(lbModifier);
 
-                        Button Btn2 = new Button();
-                        Btn2.Margin = new Thickness(5);
-                        Btn2.Style = Resources["FlatButtonStyle"] as Style;
-                        Btn2.Content = wp2;
-                        Btn2.MaxWidth = 100;
-                        Btn2.Click += (ss, ee) =>
+                        Button btnModifier = new Button();
+                        btnModifier.Margin = new Thickness(5);
+                        btnModifier.Style = Resources["FlatButtonStyle"] as Style;
+                        btnModifier.Content = wpModifier;
+                        btnModifier.MaxWidth = 100;
+                        btnModifier.Click += (ss, ee) =>
                         {
                             try
                             {
@@ -317,12 +317,12 @@ namespace DalleLin
                             }
                         };
 
-                        spCategories.Children.Add(Btn2);
+                        spCategories.Children.Add(btnModifier);
 
-                        System.Windows.Shapes.Rectangle t = new System.Windows.Shapes.Rectangle();
-                        t.Width = 25;
-                        t.Height = 25;
-                        spCategories.Children.Add(t);
+                        System.Windows.Shapes.Rectangle espace = new System.Windows.Shapes.Rectangle();
+                        espace.Width = 25;
+                        espace.Height = 25;
+                        spCategories.Children.Add(espace);
                     }
                     // After all tiles are built, the last category is loaded automatically.
                     // Nothing is modified yet, so no prompt appears. bt stays null when no
@@ -439,7 +439,7 @@ namespace DalleLin
                         return;
                     }
                 }
-                string valeur1 = ((listBoxPages.Tag as Collection<string>).ElementAt(0));
+                string categorie = ((listBoxPages.Tag as Collection<string>).ElementAt(0));
 
                 OpenFileDialog open = new OpenFileDialog();
                 open.Filter = "Image Files(*.BMP;*.JPG;*.JPEG;*.PNG;*.TIF;*.GIF)|*.BMP;*.JPG;*.JPEG;*.PNG;*.TIF;*.GIF|All files (*.*)|*.*";
@@ -454,7 +454,7 @@ namespace DalleLin
                     if (File.Exists(open.FileName))
                     {
                         // Déterminer le chemin de l'image
-                        string destination = Path.Combine(DalleLin, valeur1, Path.GetFileName(open.FileName));
+                        string destination = Path.Combine(DalleLin, categorie, Path.GetFileName(open.FileName));
 
                         // Vérifier que l'image n'existe pas
                         List<oPage> pagesTrouvees = collectionPages.Where(file => file.Image.Equals(destination)).ToList();
@@ -470,13 +470,13 @@ namespace DalleLin
                                 File.Copy(open.FileName, destination, true);
                             }
 
-                            BitmapImage bi3 = new BitmapImage();
-                            bi3.BeginInit();
-                            bi3.CacheOption = BitmapCacheOption.OnLoad;
-                            bi3.UriSource = new Uri(destination);
-                            bi3.EndInit();
+                            BitmapImage bitmapImage = new BitmapImage();
+                            bitmapImage.BeginInit();
+                            bitmapImage.CacheOption = BitmapCacheOption.OnLoad;
+                            bitmapImage.UriSource = new Uri(destination);
+                            bitmapImage.EndInit();
 
-                            imagePage.Source = bi3;
+                            imagePage.Source = bitmapImage;
                             // The number is taken before the add: with 3 pages the new one is 4.
                             // Reordering does not update Numero; saving numbers pages by position.
                             collectionPages.Add(new oPage() { Numero = collectionPages.Count + 1, Image = destination, Elements = new ObservableCollection<Element>() });
@@ -528,8 +528,8 @@ namespace DalleLin
                 }
 
                 frame.Visibility = Visibility.Visible;
-                string valeur1 = ((listBoxPages.Tag as Collection<string>).ElementAt(0));
-                frame.Navigate(new PageAjouterElement(true, frame, valeur1, listBoxPages.SelectedIndex, ref listBoxElements, ref imageElement));
+                string categorie = ((listBoxPages.Tag as Collection<string>).ElementAt(0));
+                frame.Navigate(new PageAjouterElement(true, frame, categorie, listBoxPages.SelectedIndex, ref listBoxElements, ref imageElement));
             }
             catch (Exception ex)
             {
@@ -731,8 +731,8 @@ namespace DalleLin
                             labelCopyRight.Visibility = Visibility.Hidden;
 
                             // Déterminer le chemin de l'image
-                            string valeur1 = ((listBoxPages.Tag as Collection<string>).ElementAt(0));
-                            string chemin = Path.Combine(DalleLin, valeur1, Path.GetFileName(open.FileName));
+                            string categorie = ((listBoxPages.Tag as Collection<string>).ElementAt(0));
+                            string chemin = Path.Combine(DalleLin, categorie, Path.GetFileName(open.FileName));
                             // Copier l'image dans le dossier souhaité
                             if (open.FileName != chemin)
                             {
@@ -741,13 +741,13 @@ namespace DalleLin
                                 File.Copy(open.FileName, chemin, true);
                             }
 
-                            BitmapImage bi3 = new BitmapImage();
-                            bi3.BeginInit();
-                            bi3.CacheOption = BitmapCacheOption.OnLoad;
-                            bi3.UriSource = new Uri(chemin);
-                            bi3.EndInit();
+                            BitmapImage bitmapImage = new BitmapImage();
+                            bitmapImage.BeginInit();
+                            bitmapImage.CacheOption = BitmapCacheOption.OnLoad;
+                            bitmapImage.UriSource = new Uri(chemin);
+                            bitmapImage.EndInit();
 
-                            imagePage.Source = bi3;
+                            imagePage.Source = bitmapImage;
 
                             // Supprimer l'ancienne image
                             // Ne pas supprimer l'image quand le chemin est identique
@@ -806,13 +806,13 @@ namespace DalleLin
                     string nomImage = valeur.Image;
                     if (File.Exists(nomImage))
                     {
-                        BitmapImage bi3 = new BitmapImage();
-                        bi3.BeginInit();
-                        bi3.CacheOption = BitmapCacheOption.OnLoad;
-                        bi3.UriSource = new Uri(nomImage);
-                        bi3.EndInit();
+                        BitmapImage bitmapImage = new BitmapImage();
+                        bitmapImage.BeginInit();
+                        bitmapImage.CacheOption = BitmapCacheOption.OnLoad;
+                        bitmapImage.UriSource = new Uri(nomImage);
+                        bitmapImage.EndInit();
 
-                        imagePage.Source = bi3;
+                        imagePage.Source = bitmapImage;
                     }
                     else
                     {
@@ -839,13 +839,13 @@ namespace DalleLin
                 Element element = (Element)listBoxElements.SelectedItem;
 
                 // Sélectionner la page
-                int currentPositionPage = collectionElements.IndexOf(element);
-                if (currentPositionPage > -1 && currentPositionPage < collectionElements.Count - 1)
+                int currentPositionElement = collectionElements.IndexOf(element);
+                if (currentPositionElement > -1 && currentPositionElement < collectionElements.Count - 1)
                 {
                     // This uses the same remove-then-insert shift as the page list. It acts on the
                     // selected page's own Elements collection.
                     collectionElements.Remove(element);
-                    collectionElements.Insert(currentPositionPage + 1, element);
+                    collectionElements.Insert(currentPositionElement + 1, element);
 
                     listBoxElements.SelectedItem = element;
 
@@ -871,11 +871,11 @@ namespace DalleLin
                 Element element = (Element)listBoxElements.SelectedItem;
 
                 // Sélectionner la page
-                int currentPositionPage = collectionElements.IndexOf(element);
-                if (currentPositionPage > -1 && currentPositionPage > 0)
+                int currentPositionElement = collectionElements.IndexOf(element);
+                if (currentPositionElement > -1 && currentPositionElement > 0)
                 {
                     collectionElements.Remove(element);
-                    collectionElements.Insert(currentPositionPage - 1, element);
+                    collectionElements.Insert(currentPositionElement - 1, element);
 
                     listBoxElements.SelectedItem = element;
 
@@ -941,10 +941,10 @@ namespace DalleLin
                     frame.Visibility = Visibility.Visible;
 
                     // Récupérer le nom du dossier de la catégorie
-                    string valeur4 = ((listBoxPages.Tag as Collection<string>).ElementAt(0));
+                    string categorie = ((listBoxPages.Tag as Collection<string>).ElementAt(0));
 
                     // This is the same page used for adding, but with false instead of true.
-                    frame.Navigate(new PageAjouterElement(false, frame, valeur4, listBoxPages.SelectedIndex, ref listBoxElements, ref imageElement));
+                    frame.Navigate(new PageAjouterElement(false, frame, categorie, listBoxPages.SelectedIndex, ref listBoxElements, ref imageElement));
                 }
             }
             catch (Exception ex)
@@ -968,13 +968,13 @@ namespace DalleLin
                     string nomImage = element.Image;
                     if (File.Exists(nomImage))
                     {
-                        BitmapImage bi3 = new BitmapImage();
-                        bi3.BeginInit();
-                        bi3.CacheOption = BitmapCacheOption.OnLoad;
-                        bi3.UriSource = new Uri(nomImage);
-                        bi3.EndInit();
+                        BitmapImage bitmapImage = new BitmapImage();
+                        bitmapImage.BeginInit();
+                        bitmapImage.CacheOption = BitmapCacheOption.OnLoad;
+                        bitmapImage.UriSource = new Uri(nomImage);
+                        bitmapImage.EndInit();
 
-                        imageElement.Source = bi3;
+                        imageElement.Source = bitmapImage;
                     }
                     else
                     {
@@ -1019,26 +1019,26 @@ namespace DalleLin
                 {
                     listePagesModifiee = false;
                     listeElementsModifiee = false;
-                    Collection<string> valeurs2 = listBoxPages.Tag as Collection<string>;
-                    string valeur1 = (valeurs2.ElementAt(0));
-                    IniFile iniFileInfos = new IniFile(Path.Combine(DalleLin, valeur1 + ".ini"));
-                    string valeur2 = iniFileInfos.GetValue("Infos categorie", "Titre");
-                    string valeur3 = iniFileInfos.GetValue("Infos categorie", "Image");
+                    Collection<string> valeurs = listBoxPages.Tag as Collection<string>;
+                    string categorie = (valeurs.ElementAt(0));
+                    IniFile iniFileInfos = new IniFile(Path.Combine(DalleLin, categorie + ".ini"));
+                    string titreCategorie = iniFileInfos.GetValue("Infos categorie", "Titre");
+                    string imageCategorie = iniFileInfos.GetValue("Infos categorie", "Image");
 
                     // Both settings files are deleted and rebuilt entirely from memory. Sections
                     // for pages or elements removed in this session therefore disappear instead of
                     // lingering.
-                    File.Delete(Path.Combine(DalleLin, valeur1 + ".ini"));
-                    File.Delete(Path.Combine(DalleLin, valeur1 + "_elements.ini"));
+                    File.Delete(Path.Combine(DalleLin, categorie + ".ini"));
+                    File.Delete(Path.Combine(DalleLin, categorie + "_elements.ini"));
 
-                    IniFile iniFilePages = new IniFile(Path.Combine(DalleLin, valeur1 + ".ini"));
-                    IniFile iniFileElements = new IniFile(Path.Combine(DalleLin, valeur1 + "_elements.ini"));
+                    IniFile iniFilePages = new IniFile(Path.Combine(DalleLin, categorie + ".ini"));
+                    IniFile iniFileElements = new IniFile(Path.Combine(DalleLin, categorie + "_elements.ini"));
 
                     // The category title and image have to be written again, because the file
                     // holding them was just deleted. They were read from that file just before, so
                     // a title or picture changed with "Modifier" since the category was loaded stays.
-                    iniFilePages.SetValue("Infos categorie", "Image", valeur3);
-                    iniFilePages.SetValue("Infos categorie", "Titre", valeur2);
+                    iniFilePages.SetValue("Infos categorie", "Image", imageCategorie);
+                    iniFilePages.SetValue("Infos categorie", "Titre", titreCategorie);
 
                     // Page and element images are stored relative to DalleLin, and the +1 skips
                     // the separator: "C:\DalleLin" and "C:\DalleLin\Pizzas\p1.jpg" give
@@ -1069,13 +1069,13 @@ namespace DalleLin
                             // to two digits, then the letter. Page 3 becomes "03", but page 100
                             // stays "100". The loaders sort sections by plain string order, so
                             // saved order matches numeric order only up to 99 pages.
-                            iniFileElements.SetValue(valeur1 + " " + numPage.ToString("D2") + lettre.ToString(), "Image", cheminRelatif(indexElement.Image));
-                            iniFileElements.SetValue(valeur1 + " " + numPage.ToString("D2") + lettre.ToString(), "Nom", indexElement.Nom);
-                            iniFileElements.SetValue(valeur1 + " " + numPage.ToString("D2") + lettre.ToString(), "Description", indexElement.Description);
-                            iniFileElements.SetValue(valeur1 + " " + numPage.ToString("D2") + lettre.ToString(), "Titre", indexElement.Titre);
-                            iniFileElements.SetValue(valeur1 + " " + numPage.ToString("D2") + lettre.ToString(), "Audio", indexElement.Audio);
-                            iniFileElements.SetValue(valeur1 + " " + numPage.ToString("D2") + lettre.ToString(), "Video", indexElement.Video);
-                            iniFileElements.SetValue(valeur1 + " " + numPage.ToString("D2") + lettre.ToString(), "Formulaire", indexElement.Formulaire.ToString());
+                            iniFileElements.SetValue(categorie + " " + numPage.ToString("D2") + lettre.ToString(), "Image", cheminRelatif(indexElement.Image));
+                            iniFileElements.SetValue(categorie + " " + numPage.ToString("D2") + lettre.ToString(), "Nom", indexElement.Nom);
+                            iniFileElements.SetValue(categorie + " " + numPage.ToString("D2") + lettre.ToString(), "Description", indexElement.Description);
+                            iniFileElements.SetValue(categorie + " " + numPage.ToString("D2") + lettre.ToString(), "Titre", indexElement.Titre);
+                            iniFileElements.SetValue(categorie + " " + numPage.ToString("D2") + lettre.ToString(), "Audio", indexElement.Audio);
+                            iniFileElements.SetValue(categorie + " " + numPage.ToString("D2") + lettre.ToString(), "Video", indexElement.Video);
+                            iniFileElements.SetValue(categorie + " " + numPage.ToString("D2") + lettre.ToString(), "Formulaire", indexElement.Formulaire.ToString());
                             numPicto++;
                         }
                         listBoxElements.Items.Refresh();
@@ -1177,9 +1177,9 @@ namespace DalleLin
                 frame.Visibility = Visibility.Visible;
 
                 // Récupérer le nom du dossier de la catégorie
-                string valeur1 = ((listBoxPages.Tag as Collection<string>).ElementAt(0));
+                string categorie = ((listBoxPages.Tag as Collection<string>).ElementAt(0));
 
-                frame.Navigate(new PageAjouterAudio(frame, valeur1, listBoxPages.SelectedIndex, ref listBoxElements));
+                frame.Navigate(new PageAjouterAudio(frame, categorie, listBoxPages.SelectedIndex, ref listBoxElements));
             }
             catch (Exception ex)
             {
@@ -1211,9 +1211,9 @@ namespace DalleLin
                 frame.Visibility = Visibility.Visible;
 
                 // Récupérer le nom du dossier de la catégorie
-                string valeur1 = ((listBoxPages.Tag as Collection<string>).ElementAt(0));
+                string categorie = ((listBoxPages.Tag as Collection<string>).ElementAt(0));
 
-                frame.Navigate(new PageAjouterVideo(frame, valeur1, listBoxPages.SelectedIndex, ref listBoxElements));
+                frame.Navigate(new PageAjouterVideo(frame, categorie, listBoxPages.SelectedIndex, ref listBoxElements));
             }
             catch (Exception ex)
             {
@@ -1245,9 +1245,9 @@ namespace DalleLin
                 frame.Visibility = Visibility.Visible;
 
                 // Récupérer le nom du dossier de la catégorie
-                string valeur1 = ((listBoxPages.Tag as Collection<string>).ElementAt(0));
+                string categorie = ((listBoxPages.Tag as Collection<string>).ElementAt(0));
 
-                frame.Navigate(new PageChoixFormulaire(this._tab, frame, valeur1, listBoxPages.SelectedIndex, ref listBoxElements));
+                frame.Navigate(new PageChoixFormulaire(this._tab, frame, categorie, listBoxPages.SelectedIndex, ref listBoxElements));
             }
             catch (Exception ex)
             {
