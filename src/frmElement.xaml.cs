@@ -15,11 +15,11 @@ namespace DalleLin
         private Storyboard _showWin;
         private Storyboard _hideWin;
 
+        private System.Windows.Threading.DispatcherTimer _timerAudioVideo = new System.Windows.Threading.DispatcherTimer();
         /// <summary>
         /// The seed comes from a new Guid rather than the clock, so windows opened within the same
         /// tick get different sequences.
         /// </summary>
-        private System.Windows.Threading.DispatcherTimer _timerAudioVideo = new System.Windows.Threading.DispatcherTimer();
         private Random _randomAudio = new Random(System.Guid.NewGuid().GetHashCode());
         /// <summary>
         /// The constructor replaces this with the configured categories folder, which all media
@@ -86,18 +86,18 @@ namespace DalleLin
                 config = (Config)App.Current.Properties["config"];
                 _DalleLin = config.Configuration.CheminCategories;
 
-                string slogo = config.Configuration.Element.bouton_fermer_image;
+                string cheminImageFermer = config.Configuration.Element.bouton_fermer_image;
                 // A path starting with a backslash is taken under Images\Boutons in the
                 // application folder, e.g. "\close.png" becomes BaseDirectory +
                 // "Images\Boutons\close.png". A missing file leaves the button without an image.
-                if (slogo.StartsWith("\\"))
+                if (cheminImageFermer.StartsWith("\\"))
                 {
-                    slogo = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, @"Images\Boutons" + slogo);
+                    cheminImageFermer = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, @"Images\Boutons" + cheminImageFermer);
                 }
-                if (File.Exists(slogo))
+                if (File.Exists(cheminImageFermer))
                 {
                     imgFermer.Source = new System.Windows.Media.Imaging.BitmapImage(
-                        new Uri(slogo, UriKind.Absolute));
+                        new Uri(cheminImageFermer, UriKind.Absolute));
                 }
 
                 // The toolbar button style draws the buttons flat, without the standard button
@@ -126,8 +126,8 @@ namespace DalleLin
                 Color lecteur_temps_couleur = (Color)ColorConverter.ConvertFromString(config.Configuration.Element.lecteur_temps_couleur);
 
                 // Récupérer les images des boutons de visualisation (lecteur audio/vidéo, zoom, ...)
-                ImageSource imageplay = (ImageSource)(new ImageSourceConverter()).ConvertFromString(config.Configuration.Icones[4].Chemin);
-                ImageSource imagepause = (ImageSource)(new ImageSourceConverter()).ConvertFromString(config.Configuration.Icones[5].Chemin);
+                ImageSource imageaudio = (ImageSource)(new ImageSourceConverter()).ConvertFromString(config.Configuration.Icones[4].Chemin);
+                ImageSource imagevideo = (ImageSource)(new ImageSourceConverter()).ConvertFromString(config.Configuration.Icones[5].Chemin);
                 ImageSource imagezoom = (ImageSource)(new ImageSourceConverter()).ConvertFromString(config.Configuration.Icones[6].Chemin);
                 ImageSource imageHechec = (ImageSource)(new ImageSourceConverter()).ConvertFromString(config.Configuration.Icones[7].Chemin);
                 ImageSource imageHcontact = (ImageSource)(new ImageSourceConverter()).ConvertFromString(config.Configuration.Icones[8].Chemin);
@@ -136,8 +136,8 @@ namespace DalleLin
                 ImageSource imageplayer_stop = (ImageSource)(new ImageSourceConverter()).ConvertFromString(config.Configuration.Icones[11].Chemin);
                 ImageSource imageplayer_zoom = (ImageSource)(new ImageSourceConverter()).ConvertFromString(config.Configuration.Icones[12].Chemin);
 
-                ImageBrush imagebrushplay = new ImageBrush(imageplay);
-                ImageBrush imagebrushpause = new ImageBrush(imagepause);
+                ImageBrush imagebrushaudio = new ImageBrush(imageaudio);
+                ImageBrush imagebrushvideo = new ImageBrush(imagevideo);
                 ImageBrush imagebrushzoom = new ImageBrush(imagezoom);
                 ImageBrush imagebrushHechec = new ImageBrush(imageHechec);
                 ImageBrush imagebrushHcontact = new ImageBrush(imageHcontact);
@@ -147,10 +147,10 @@ namespace DalleLin
                 ImageBrush imagebrushplayer_zoom = new ImageBrush(imageplayer_zoom);
 
                 // Récupérer les couleurs des boutons de visualisation (lecteur audio/vidéo, zoom, ...) (Utiliser pour colorer l'icone si elle est en noir et blanc)
-                SolidColorBrush solidColorBrushjouer = new SolidColorBrush((Color)ColorConverter.ConvertFromString(config.Configuration.Icones[4].Couleur));
-                SolidColorBrush solidColorBrushpause = new SolidColorBrush((Color)ColorConverter.ConvertFromString(config.Configuration.Icones[5].Couleur));
+                SolidColorBrush solidColorBrushaudio = new SolidColorBrush((Color)ColorConverter.ConvertFromString(config.Configuration.Icones[4].Couleur));
+                SolidColorBrush solidColorBrushvideo = new SolidColorBrush((Color)ColorConverter.ConvertFromString(config.Configuration.Icones[5].Couleur));
                 SolidColorBrush solidColorBrushzoom = new SolidColorBrush((Color)ColorConverter.ConvertFromString(config.Configuration.Icones[6].Couleur));
-                SolidColorBrush solidColorBrushHchec = new SolidColorBrush((Color)ColorConverter.ConvertFromString(config.Configuration.Icones[7].Couleur));
+                SolidColorBrush solidColorBrushHechec = new SolidColorBrush((Color)ColorConverter.ConvertFromString(config.Configuration.Icones[7].Couleur));
                 SolidColorBrush solidColorBrushHcontact = new SolidColorBrush((Color)ColorConverter.ConvertFromString(config.Configuration.Icones[8].Couleur));
                 SolidColorBrush solidColorBrushplayer_play = new SolidColorBrush((Color)ColorConverter.ConvertFromString(config.Configuration.Icones[9].Couleur));
                 SolidColorBrush solidColorBrushplayer_pause = new SolidColorBrush((Color)ColorConverter.ConvertFromString(config.Configuration.Icones[10].Couleur));
@@ -188,28 +188,28 @@ namespace DalleLin
                 {
                     btnAudio.Visibility = Visibility.Collapsed;
                 }
-                else if (solidColorBrushjouer.Color == Colors.Transparent)
+                else if (solidColorBrushaudio.Color == Colors.Transparent)
                 {
-                    btnAudioImage.Source = imageplay;
+                    btnAudioImage.Source = imageaudio;
                 }
                 else
                 {
-                    btnAudio.Background = solidColorBrushjouer;
-                    btnAudio.OpacityMask = imagebrushplay;
+                    btnAudio.Background = solidColorBrushaudio;
+                    btnAudio.OpacityMask = imagebrushaudio;
                 }
 
                 if (cheminFichierVideo.Trim().Length == 0)
                 {
                     btnVideo.Visibility = Visibility.Collapsed;
                 }
-                else if (solidColorBrushpause.Color == Colors.Transparent)
+                else if (solidColorBrushvideo.Color == Colors.Transparent)
                 {
-                    btnVideoImage.Source = imagepause;
+                    btnVideoImage.Source = imagevideo;
                 }
                 else
                 {
-                    btnVideo.Background = solidColorBrushpause;
-                    btnVideo.OpacityMask = imagebrushpause;
+                    btnVideo.Background = solidColorBrushvideo;
+                    btnVideo.OpacityMask = imagebrushvideo;
                 }
 
                 if (solidColorBrushzoom.Color == Colors.Transparent)
@@ -891,25 +891,25 @@ namespace DalleLin
             try
             {
                
-               System.Windows.Window darkwindow = new System.Windows.Window();
-               darkwindow.Owner = this;
+               System.Windows.Window fenetrePleinEcran = new System.Windows.Window();
+               fenetrePleinEcran.Owner = this;
 
-               darkwindow.WindowStyle = WindowStyle.None;
-               darkwindow.WindowState = WindowState.Maximized;
+               fenetrePleinEcran.WindowStyle = WindowStyle.None;
+               fenetrePleinEcran.WindowState = WindowState.Maximized;
 
-               darkwindow.AllowsTransparency = true;
-               darkwindow.Background = new SolidColorBrush(Color.FromArgb(120, 255, 255, 255));
-               darkwindow.ShowInTaskbar = false;
-               darkwindow.Topmost = false;
+               fenetrePleinEcran.AllowsTransparency = true;
+               fenetrePleinEcran.Background = new SolidColorBrush(Color.FromArgb(120, 255, 255, 255));
+               fenetrePleinEcran.ShowInTaskbar = false;
+               fenetrePleinEcran.Topmost = false;
 
-               darkwindow.MouseDown += (ss, ee) =>
+               fenetrePleinEcran.MouseDown += (ss, ee) =>
                {
-                 darkwindow.Close();
+                 fenetrePleinEcran.Close();
                };
 
                // The playing video, mirrored full screen
-               darkwindow.Content = new System.Windows.Shapes.Rectangle() { Fill = new VisualBrush(mediaPlayer) { Stretch = Stretch.Uniform } };
-               darkwindow.ShowDialog();
+               fenetrePleinEcran.Content = new System.Windows.Shapes.Rectangle() { Fill = new VisualBrush(mediaPlayer) { Stretch = Stretch.Uniform } };
+               fenetrePleinEcran.ShowDialog();
             }
             catch (Exception ex)
             {
