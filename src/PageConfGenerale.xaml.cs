@@ -62,7 +62,7 @@ namespace DalleLin
         /// </summary>
         private struct Langue
         {
-            public string Numero { get; set; }
+            public string Code { get; set; }
             public string Nom { get; set; }
         }
 
@@ -169,25 +169,25 @@ namespace DalleLin
                 // Imported themes live in AppData\DalleLin as Theme*.xml. If that folder does not
                 // exist, this throws. The outer catch then shows error 01, and the theme and
                 // language lists are never filled.
-                List<string> disques_durs = Directory.EnumerateFiles(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "DalleLin"), "Theme*.xml").Select(f => Path.GetFileNameWithoutExtension(f)).ToList();
+                List<string> themes_importes = Directory.EnumerateFiles(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "DalleLin"), "Theme*.xml").Select(f => Path.GetFileNameWithoutExtension(f)).ToList();
                 // Built-in themes are the *.xml files beside the executable whose names do not
                 // contain "DalleLin" (case-sensitive). Formulaires_exemples is removed because it
                 // holds sample forms, not a theme.
                 List<string> themes = Directory.EnumerateFiles(AppDomain.CurrentDomain.BaseDirectory, "*.xml").Select(f => Path.GetFileNameWithoutExtension(f)).Where(f => f.IndexOf("DalleLin") == -1).ToList();
                 themes.Remove("Formulaires_exemples");
-                themes.AddRange(disques_durs);
+                themes.AddRange(themes_importes);
                 this.listeThemes.ItemsSource = themes;
                 // The theme is selected before the handler is attached, so building the page never
                 // triggers the theme-replacement prompt and file copy.
                 this.listeThemes.SelectedItem = this.config.Configuration.Nom;
                 this.listeThemes.SelectionChanged += ListeThemes_SelectionChanged;
                 listeLangues.Items.Clear();
-                listeLangues.Items.Add(new Langue { Nom = "Français", Numero="fr" });
-                listeLangues.Items.Add(new Langue { Nom = "English", Numero = "en" });
-                listeLangues.Items.Add(new Langue { Nom = "Español", Numero = "es" });
-                listeLangues.Items.Add(new Langue { Nom = "العربية", Numero = "ar" });
+                listeLangues.Items.Add(new Langue { Nom = "Français", Code = "fr" });
+                listeLangues.Items.Add(new Langue { Nom = "English", Code = "en" });
+                listeLangues.Items.Add(new Langue { Nom = "Español", Code = "es" });
+                listeLangues.Items.Add(new Langue { Nom = "العربية", Code = "ar" });
                 listeLangues.DisplayMemberPath = "Nom";
-                listeLangues.SelectedValuePath = "Numero";
+                listeLangues.SelectedValuePath = "Code";
                 // The language is selected before the SelectionChanged handler is attached, so
                 // building the page never reloads forms or fonts.
                 listeLangues.SelectedValue = langue;
@@ -489,22 +489,22 @@ namespace DalleLin
                 // imported themes keep their own.
                 if (this.listeThemes.SelectedValue.ToString().StartsWith("Theme"))
                 {
-                    string mes_documents = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
+                    string my_config = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
                     string fichier = this.listeThemes.SelectedValue.ToString() + ".xml";
                     // The active theme is always AppData\DalleLin\DalleLin.xml. The chosen file is
                     // copied over it and then loaded.
-                    File.Copy(Path.Combine(mes_documents, "DalleLin", fichier), Path.Combine(mes_documents, "DalleLin", "DalleLin.xml"), true);
-                    this.config = new Config(Path.Combine(mes_documents, "DalleLin", "DalleLin.xml"));
+                    File.Copy(Path.Combine(my_config, "DalleLin", fichier), Path.Combine(my_config, "DalleLin", "DalleLin.xml"), true);
+                    this.config = new Config(Path.Combine(my_config, "DalleLin", "DalleLin.xml"));
                     // Nom is set so the constructor can preselect this theme in the list on the
                     // next start.
                     this.config.Configuration.Nom = this.listeThemes.SelectedValue.ToString();
                 }
                 else
                 {
-                    string mes_documents = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
+                    string my_config = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
                     string fichier = this.listeThemes.SelectedValue.ToString() + ".xml";
-                    File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, fichier), Path.Combine(mes_documents, "DalleLin", "DalleLin.xml"), true);
-                    this.config = new Config(Path.Combine(mes_documents, "DalleLin", "DalleLin.xml"));
+                    File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, fichier), Path.Combine(my_config, "DalleLin", "DalleLin.xml"), true);
+                    this.config = new Config(Path.Combine(my_config, "DalleLin", "DalleLin.xml"));
                     choisirLaMeilleurFonte();
                 }
                 this.config.Configuration.Formulaires = formulaires;
@@ -563,21 +563,21 @@ namespace DalleLin
                     // object is dropped once the imported file is loaded.
                     Config.Formulaire[] formulaires = this.config.Configuration.Formulaires;
                     Config.Icone[] icones = this.config.Configuration.Icones;
-                    string mes_documents = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
-                    List<string> list_xml = Directory.EnumerateFiles(Path.Combine(mes_documents, "DalleLin"), "Theme*.xml").ToList();
+                    string my_config = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
+                    List<string> list_xml = Directory.EnumerateFiles(Path.Combine(my_config, "DalleLin"), "Theme*.xml").ToList();
                     // The file is copied twice. DalleLin.xml becomes the active theme, and the
                     // ThemeNN copy keeps it selectable in the list later.
-                    File.Copy(open_f_dlg.FileName, Path.Combine(mes_documents, "DalleLin", "DalleLin.xml"), true);
+                    File.Copy(open_f_dlg.FileName, Path.Combine(my_config, "DalleLin", "DalleLin.xml"), true);
                     // The number starts from the count of existing Theme*.xml files taken before
                     // this import, and goes up to the first free name. With Theme01 and Theme02
                     // present, the new name is Theme03; with Theme01 and Theme03 present, it is
                     // Theme04. D2 pads to two digits, and from 100 on the name has three.
                     int numero_theme = list_xml.Count + 1;
-                    while (File.Exists(Path.Combine(mes_documents, "DalleLin", "Theme" + numero_theme.ToString("D2") + ".xml")))
+                    while (File.Exists(Path.Combine(my_config, "DalleLin", "Theme" + numero_theme.ToString("D2") + ".xml")))
                         numero_theme++;
                     string nom_theme = "Theme" + numero_theme.ToString("D2");
-                    File.Copy(open_f_dlg.FileName, Path.Combine(mes_documents, "DalleLin", nom_theme + ".xml"), true);
-                    this.config = new Config(Path.Combine(mes_documents, "DalleLin", "DalleLin.xml"));
+                    File.Copy(open_f_dlg.FileName, Path.Combine(my_config, "DalleLin", nom_theme + ".xml"), true);
+                    this.config = new Config(Path.Combine(my_config, "DalleLin", "DalleLin.xml"));
                     this.config.Configuration.Formulaires = formulaires;
                     this.config.Configuration.Icones = icones;
                     this.config.Configuration.Nom = nom_theme;
@@ -600,7 +600,7 @@ namespace DalleLin
                         fa.RechargerConfiguration();
                     verifierLesFontes();
                     list_xml.Clear();
-                    list_xml = Directory.EnumerateFiles(Path.Combine(mes_documents, "DalleLin"), "Theme*.xml").Select(f => Path.GetFileNameWithoutExtension(f)).ToList();
+                    list_xml = Directory.EnumerateFiles(Path.Combine(my_config, "DalleLin"), "Theme*.xml").Select(f => Path.GetFileNameWithoutExtension(f)).ToList();
                     List<string> themes = Directory.EnumerateFiles(AppDomain.CurrentDomain.BaseDirectory, "*.xml").Select(f => Path.GetFileNameWithoutExtension(f)).Where(f => f.IndexOf("DalleLin") == -1).ToList();
                     themes.Remove("Formulaires_exemples");
                     themes.AddRange(list_xml);
@@ -731,15 +731,15 @@ namespace DalleLin
         {
             try
             {
-                Microsoft.Win32.OpenFileDialog saveFileDialog = new Microsoft.Win32.OpenFileDialog();
-                saveFileDialog.ValidateNames = false;
-                saveFileDialog.CheckFileExists = false;
-                saveFileDialog.FileName = Messages.SELECTIONNER_REPERTOIRE;
-                saveFileDialog.Title = Messages.SELECTIONNER_REPERTOIRE;
-                saveFileDialog.Filter = "Directory|*.directory";
-                if (saveFileDialog.ShowDialog() == true)
+                Microsoft.Win32.OpenFileDialog openFileDialog = new Microsoft.Win32.OpenFileDialog();
+                openFileDialog.ValidateNames = false;
+                openFileDialog.CheckFileExists = false;
+                openFileDialog.FileName = Messages.SELECTIONNER_REPERTOIRE;
+                openFileDialog.Title = Messages.SELECTIONNER_REPERTOIRE;
+                openFileDialog.Filter = "Directory|*.directory";
+                if (openFileDialog.ShowDialog() == true)
                 {
-                    string directoryName = saveFileDialog.FileName;
+                    string directoryName = openFileDialog.FileName;
                     directoryName = directoryName.Substring(0, directoryName.LastIndexOf(@"\"));
                     if (!Directory.Exists(directoryName))
                     {
@@ -917,27 +917,27 @@ namespace DalleLin
         {
             try
             {
-                Microsoft.Win32.OpenFileDialog saveFileDialog = new Microsoft.Win32.OpenFileDialog();
-                saveFileDialog.Filter = "WAV files (*.wav)|*.wav";
-                saveFileDialog.DefaultExt = ".wav";
-                saveFileDialog.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+                Microsoft.Win32.OpenFileDialog openFileDialog = new Microsoft.Win32.OpenFileDialog();
+                openFileDialog.Filter = "WAV files (*.wav)|*.wav";
+                openFileDialog.DefaultExt = ".wav";
+                openFileDialog.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
                 if (Application.Current.Properties["dossier_en_cours"] != null && Application.Current.Properties["dossier_en_cours"].ToString() != string.Empty)
                 {
-                    saveFileDialog.InitialDirectory = Application.Current.Properties["dossier_en_cours"].ToString();
+                    openFileDialog.InitialDirectory = Application.Current.Properties["dossier_en_cours"].ToString();
                 }
-                if (saveFileDialog.ShowDialog() == true)
+                if (openFileDialog.ShowDialog() == true)
                 {
-                    if (File.Exists(saveFileDialog.FileName))
+                    if (File.Exists(openFileDialog.FileName))
                     {
-                        if(Path.GetExtension(saveFileDialog.FileName).ToLower() == ".wav")
+                        if(Path.GetExtension(openFileDialog.FileName).ToLower() == ".wav")
                         {
-                            SoundPlayer simpleSound = new SoundPlayer(saveFileDialog.FileName);
+                            SoundPlayer simpleSound = new SoundPlayer(openFileDialog.FileName);
                             simpleSound.Play();
                             simpleSound.Dispose();
-                            this._nouveauSon1 = saveFileDialog.FileName;
+                            this._nouveauSon1 = openFileDialog.FileName;
                         }
                     }
-                    Application.Current.Properties["dossier_en_cours"] = Path.GetDirectoryName(saveFileDialog.FileName);
+                    Application.Current.Properties["dossier_en_cours"] = Path.GetDirectoryName(openFileDialog.FileName);
                 }
             }
             catch (Exception ex)
@@ -953,27 +953,27 @@ namespace DalleLin
         {
             try
             {
-                Microsoft.Win32.OpenFileDialog saveFileDialog = new Microsoft.Win32.OpenFileDialog();
-                saveFileDialog.Filter = "WAV files (*.wav)|*.wav";
-                saveFileDialog.DefaultExt = ".wav";
-                saveFileDialog.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+                Microsoft.Win32.OpenFileDialog openFileDialog = new Microsoft.Win32.OpenFileDialog();
+                openFileDialog.Filter = "WAV files (*.wav)|*.wav";
+                openFileDialog.DefaultExt = ".wav";
+                openFileDialog.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
                 if (Application.Current.Properties["dossier_en_cours"] != null && Application.Current.Properties["dossier_en_cours"].ToString() != string.Empty)
                 {
-                    saveFileDialog.InitialDirectory = Application.Current.Properties["dossier_en_cours"].ToString();
+                    openFileDialog.InitialDirectory = Application.Current.Properties["dossier_en_cours"].ToString();
                 }
-                if (saveFileDialog.ShowDialog() == true)
+                if (openFileDialog.ShowDialog() == true)
                 {
-                    if (File.Exists(saveFileDialog.FileName))
+                    if (File.Exists(openFileDialog.FileName))
                     {
-                        if (Path.GetExtension(saveFileDialog.FileName).ToLower() == ".wav")
+                        if (Path.GetExtension(openFileDialog.FileName).ToLower() == ".wav")
                         {
-                            SoundPlayer simpleSound = new SoundPlayer(saveFileDialog.FileName);
+                            SoundPlayer simpleSound = new SoundPlayer(openFileDialog.FileName);
                             simpleSound.Play();
                             simpleSound.Dispose();
-                            this._nouveauSon2 = saveFileDialog.FileName;
+                            this._nouveauSon2 = openFileDialog.FileName;
                         }
                     }
-                    Application.Current.Properties["dossier_en_cours"] = Path.GetDirectoryName(saveFileDialog.FileName);
+                    Application.Current.Properties["dossier_en_cours"] = Path.GetDirectoryName(openFileDialog.FileName);
                 }
             }
             catch (Exception ex)
