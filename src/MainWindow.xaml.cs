@@ -103,12 +103,12 @@ namespace DalleLin
             MainWindow.pictos.Clear();
             IniFile iniFileElements = new IniFile(Path.Combine(DalleLin, categorie + "_elements.ini"));
 
-            foreach (var elements1Trie in iniFileElements.GetSections().Keys.Cast<string>().OrderBy(x => x))
+            foreach (var section in iniFileElements.GetSections().Keys.Cast<string>().OrderBy(x => x))
             {
                 int i;
                 string strChiffre = "";
 
-                string numeroPage = elements1Trie.Substring(elements1Trie.LastIndexOf(" "));
+                string numeroPage = section.Substring(section.LastIndexOf(" "));
                 for (int j = 0; j < numeroPage.Length; j++)
                 {
                     if (int.TryParse(numeroPage[j].ToString(), out i))
@@ -122,16 +122,16 @@ namespace DalleLin
                 // Every element of a page gets that page's number, taken from its section
                 // name.
                 picto.Numero = i;
-                picto.Nom = iniFileElements.GetValue(elements1Trie, "Nom");
-                string image = iniFileElements.GetValue(elements1Trie, "Image");
+                picto.Nom = iniFileElements.GetValue(section, "Nom");
+                string image = iniFileElements.GetValue(section, "Image");
                 image = Path.Combine(DalleLin, image);
                 picto.Image = ChargerImage(image);
-                picto.Titre = iniFileElements.GetValue(elements1Trie, "Titre");
-                picto.Description = iniFileElements.GetValue(elements1Trie, "Description");
-                picto.Audio = iniFileElements.GetValue(elements1Trie, "Audio");
-                picto.Video = iniFileElements.GetValue(elements1Trie, "Video");
+                picto.Titre = iniFileElements.GetValue(section, "Titre");
+                picto.Description = iniFileElements.GetValue(section, "Description");
+                picto.Audio = iniFileElements.GetValue(section, "Audio");
+                picto.Video = iniFileElements.GetValue(section, "Video");
                 // 0 (none, missing or not a number) gives no form
-                int.TryParse(iniFileElements.GetValue(elements1Trie, "Formulaire"), out int formulaire);
+                int.TryParse(iniFileElements.GetValue(section, "Formulaire"), out int formulaire);
                 picto.Formulaire = (formulaire == 0) ? (int?)null : formulaire;
                 MainWindow.pictos.Add(picto);
             }

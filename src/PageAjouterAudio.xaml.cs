@@ -250,19 +250,19 @@ namespace DalleLin
                     }
 
                     // Copier le fichier dans le dossier des éléments
-                    string DossierDestination = "";
                     string FichierDestination = "";
+                    string NomFichier = "";
                     if (File.Exists(fichier_a_copier))
                     {
-                        FichierDestination = Path.GetFileName(fichier_a_copier);
-                        DossierDestination = Path.Combine(DalleLin, _categorie + "_elements", FichierDestination);
+                        NomFichier = Path.GetFileName(fichier_a_copier);
+                        FichierDestination = Path.Combine(DalleLin, _categorie + "_elements", NomFichier);
                         // File.Copy cannot copy a file onto itself; a failed copy is shown and
                         // nothing is saved, the page stays open to try again
-                        if (fichier_a_copier != DossierDestination)
+                        if (fichier_a_copier != FichierDestination)
                         {
                             try
                             {
-                                File.Copy(fichier_a_copier, DossierDestination, true);
+                                File.Copy(fichier_a_copier, FichierDestination, true);
                             }
                             catch (Exception ex)
                             {
@@ -276,8 +276,8 @@ namespace DalleLin
                     if (_audioModifie)
                     {
                         Element element = (_listbox.SelectedItem as Element);
-                        // DossierDestination stays empty after a removal, so the sound is cleared
-                        element.Audio = File.Exists(DossierDestination) ? Path.Combine(_categorie + "_elements", FichierDestination) : "";
+                        // FichierDestination stays empty after a removal, so the sound is cleared
+                        element.Audio = File.Exists(FichierDestination) ? Path.Combine(_categorie + "_elements", NomFichier) : "";
                         // Réinitialiser la liste
                         _listbox.Items.Refresh();
 

@@ -30,7 +30,7 @@ namespace DalleLin
         /// When ajouter is false, the ListBox's selected Element is loaded for editing. Otherwise a
         /// new item is appended to the list.
         /// </summary>
-        public PageAjouterElement(bool ajouter, Frame frame, string categorie, int numeroPage, ref ListBox listbox, ref Image imagee)
+        public PageAjouterElement(bool ajouter, Frame frame, string categorie, int numeroPage, ref ListBox listbox, ref Image imageElement)
         {
             InitializeComponent();
             try
@@ -53,7 +53,7 @@ namespace DalleLin
                 LabelEnregistrer.Content = Messages.ENREGISTRER;
                 _frame = frame;
                 _listbox = listbox;
-                _image = imagee;
+                _image = imageElement;
                 _categorie = categorie;
                 _numeroPage = numeroPage;
                 _ajouter = ajouter;
@@ -275,10 +275,10 @@ namespace DalleLin
 
                         // The list must be bound to an ObservableCollection<Element>. Adding to it
                         // updates the ListBox without calling Refresh.
-                        ObservableCollection<Element> a = (_listbox.Items.SourceCollection as ObservableCollection<Element>);
-                        a.Add(new Element
+                        ObservableCollection<Element> elements = _listbox.Items.SourceCollection as ObservableCollection<Element>;
+                        elements.Add(new Element
                         {
-                            Numero = a.Count + 1,
+                            Numero = elements.Count + 1,
                             Nom = textboxNom.Text,
                             Image = fichierDestination,
                             Titre = textboxTitre.Text.Replace("\r", " ").Replace("\n", ""),

@@ -333,22 +333,22 @@ namespace DalleLin
                     }
 
                     //Copier le fichier dans le dossier du jukebox
-                    string DossierDestination = "";
                     string FichierDestination = "";
+                    string NomFichier = "";
                     if (fichier_a_copier != null)
                     {
                         if (File.Exists(fichier_a_copier))
                         {
-                            FichierDestination = System.IO.Path.GetFileName(fichier_a_copier);
-                            DossierDestination = Path.Combine(DalleLin, _categorie + "_elements", FichierDestination);
+                            NomFichier = System.IO.Path.GetFileName(fichier_a_copier);
+                            FichierDestination = Path.Combine(DalleLin, _categorie + "_elements", NomFichier);
                             // Skipped when the chosen file is already the destination, since
                             // File.Copy cannot copy a file onto itself. A failed copy is shown and
                             // nothing is saved: the page stays open, so saving can be tried again.
-                            if (fichier_a_copier != DossierDestination)
+                            if (fichier_a_copier != FichierDestination)
                             {
                                 try
                                 {
-                                    File.Copy(fichier_a_copier, DossierDestination, true);
+                                    File.Copy(fichier_a_copier, FichierDestination, true);
                                 }
                                 catch (Exception err)
                                 {
@@ -368,12 +368,12 @@ namespace DalleLin
                     {
                         // Modifier les infos de l'élément
                         Element element = (_listbox.SelectedItem as Element);
-                        // DossierDestination stays empty when nothing was copied, as after a
+                        // FichierDestination stays empty when nothing was copied, as after a
                         // removal, and File.Exists("") is false, so the element's video is
                         // cleared.
-                        if (File.Exists(DossierDestination))
+                        if (File.Exists(FichierDestination))
                         {
-                            element.Video = Path.Combine(_categorie + "_elements", FichierDestination);
+                            element.Video = Path.Combine(_categorie + "_elements", NomFichier);
                         }
                         else
                         {
@@ -389,10 +389,10 @@ namespace DalleLin
                         IniFile ini = new IniFile(Path.Combine(DalleLin, _categorie + "_elements.ini"));
 
                         // Mettre à jour
-                        ini.SetValue(_categorie + " " + (_numeroPage + 1).ToString("D2") + lettreElement, "Video",  File.Exists(DossierDestination) ? Path.Combine(_categorie + "_elements", FichierDestination) : "");
+                        ini.SetValue(_categorie + " " + (_numeroPage + 1).ToString("D2") + lettreElement, "Video",  File.Exists(FichierDestination) ? Path.Combine(_categorie + "_elements", NomFichier) : "");
                         ini.Save();
                     }
-                    else if (File.Exists(DossierDestination))
+                    else if (File.Exists(FichierDestination))
                     {
                         // Convertir numéro (1 = a ; 2 = b) etc..
                         char lettreElement = (char)((_listbox.SelectedItem as Element).Numero + 96);
@@ -401,7 +401,7 @@ namespace DalleLin
                         IniFile ini = new IniFile(Path.Combine(DalleLin, _categorie + "_elements.ini"));
 
                         // Mettre à jour
-                        ini.SetValue(_categorie + " " + (_numeroPage + 1).ToString("D2") + lettreElement, "Video", Path.Combine(_categorie + "_elements", FichierDestination));
+                        ini.SetValue(_categorie + " " + (_numeroPage + 1).ToString("D2") + lettreElement, "Video", Path.Combine(_categorie + "_elements", NomFichier));
                         ini.Save();
                     }
 
