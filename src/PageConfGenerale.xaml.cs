@@ -381,13 +381,13 @@ namespace DalleLin
                 string langue = this.listeLangues.SelectedValue.ToString();
                 RegistryKey key = Registry.CurrentUser;
                 // The key is opened writable and created on first use.
-                RegistryKey key2 = key.OpenSubKey(@"Software\DalleLin", true);
-                if (key2 == null)
+                RegistryKey subKey = key.OpenSubKey(@"Software\DalleLin", true);
+                if (subKey == null)
                 {
-                    key2 = key.CreateSubKey(@"Software\DalleLin");
+                    subKey = key.CreateSubKey(@"Software\DalleLin");
                 }
-                key2.SetValue("Langue", langue);
-                key2.Close();
+                subKey.SetValue("Langue", langue);
+                subKey.Close();
                 key.Close();
                 if (this.CheckBoxJouerUnSon.IsChecked == true)
                 {
@@ -512,13 +512,13 @@ namespace DalleLin
                 this.config.Save();
                 Application.Current.Properties["config"] = this.config;
                 RegistryKey key = Registry.CurrentUser;
-                RegistryKey key2 = key.OpenSubKey(@"Software\DalleLin", true);
-                if (key2 == null)
+                RegistryKey subKey = key.OpenSubKey(@"Software\DalleLin", true);
+                if (subKey == null)
                 {
-                    key2 = key.CreateSubKey(@"Software\DalleLin");
+                    subKey = key.CreateSubKey(@"Software\DalleLin");
                 }
-                key2.SetValue("Theme", this.listeThemes.SelectedValue.ToString());
-                key2.Close();
+                subKey.SetValue("Theme", this.listeThemes.SelectedValue.ToString());
+                subKey.Close();
                 key.Close();
                 verifierLesFontes();
                 // Open windows reload so the new theme shows without a restart.
@@ -584,13 +584,13 @@ namespace DalleLin
                     this.config.Save();
                     Application.Current.Properties["config"] = this.config;
                     RegistryKey key = Registry.CurrentUser;
-                    RegistryKey key2 = key.OpenSubKey(@"Software\DalleLin", true);
-                    if (key2 == null)
+                    RegistryKey subKey = key.OpenSubKey(@"Software\DalleLin", true);
+                    if (subKey == null)
                     {
-                        key2 = key.CreateSubKey(@"Software\DalleLin");
+                        subKey = key.CreateSubKey(@"Software\DalleLin");
                     }
-                    key2.SetValue("Theme", "Theme");
-                    key2.Close();
+                    subKey.SetValue("Theme", "Theme");
+                    subKey.Close();
                     key.Close();
                     MainWindow mv = Application.Current.Windows.OfType<MainWindow>().FirstOrDefault();
                     frmAccueil fa = Application.Current.Windows.OfType<frmAccueil>().FirstOrDefault();
