@@ -26,8 +26,8 @@ namespace DalleLin
         /// <summary>
         /// Both paths are held until save, so leaving without saving changes no files.
         /// </summary>
-        private string fichier_a_copier = null;     // Nom du fichier à copier dans le jukebox
-        private string fichier_a_supprimer = null;  // Nom du fichier à supprimer dans le jukebox
+        private string fichier_a_copier = null;     // Nom du fichier à copier dans le dossier des éléments
+        private string fichier_a_supprimer = null;  // Nom du fichier à supprimer du dossier des éléments
 
         private int _numeroPage;  // Numéro de la page
 
@@ -332,7 +332,7 @@ namespace DalleLin
                         }
                     }
 
-                    //Copier le fichier dans le dossier du jukebox
+                    //Copier le fichier dans le dossier des éléments
                     string FichierDestination = "";
                     string NomFichier = "";
                     if (fichier_a_copier != null)
